@@ -31,10 +31,10 @@ namespace generovani
             }
             else
                 folder = args[0];
-            // GetFiles needs only the folder, but the trailing backslash is also used when
+            // GetFiles needs only the folder, but the trailing separator is also used when
             // building outpath.
-            if (!folder.EndsWith(@"\"))
-                folder += @"\";
+            if (!folder.EndsWith(Path.DirectorySeparatorChar))
+                folder += Path.DirectorySeparatorChar;
             DirectoryInfo dir = new DirectoryInfo(folder);
             FileInfo[] infos = dir.GetFiles("*.in", SearchOption.TopDirectoryOnly);
             foreach (FileInfo nfo in infos)
