@@ -40,7 +40,7 @@ namespace generovani
             foreach (FileInfo nfo in infos)
             {
                 string txt = File.ReadAllText(nfo.FullName);
-                Array lines = txt.Split('\n');
+                Array lines = txt.Split(new char[] { '\r', '\n' });
                 // Tabs turn into spaces, and up to several runs of doubled spaces are collapsed
                 // before splitting. Longer runs would leave empty fields and break int.Parse. The
                 // header must be "W H mode".

@@ -26,10 +26,12 @@ namespace generovani
         [Fact]
         public void FolderArgumentWritesLayoutByAreaWithRotationOntoSecondBoard()
         {
-            string folder = Run("4 3 P\nA 2x2 2\nB 1x3 3\nC 1x1 5\n");
-            Assert.Equal("4 3 P\n1 1 1 A 2x2\n1 3 1 B 1x3\n1 1 3 A 2x2\n1 3 4 C 1x1\n" +
-                "2 1 1 B 3x1\n2 1 2 B 3x1\n2 1 3 C 1x1\n2 2 3 C 1x1\n2 3 3 C 1x1\n2 1 4 C 1x1\n",
-                File.ReadAllText(Path.Combine(folder, "a.24")));
+            string input = "4 3 P\nA 2x2 2\nB 1x3 3\nC 1x1 5\n";
+            string expected = "4 3 P\n1 1 1 A 2x2\n1 3 1 B 1x3\n1 1 3 A 2x2\n1 3 4 C 1x1\n" +
+                "2 1 1 B 3x1\n2 1 2 B 3x1\n2 1 3 C 1x1\n2 2 3 C 1x1\n2 3 3 C 1x1\n2 1 4 C 1x1\n";
+            Assert.Equal(expected, File.ReadAllText(Path.Combine(Run(input), "a.24")));
+            // Windows line endings give the same layout.
+            Assert.Equal(expected, File.ReadAllText(Path.Combine(Run(input.Replace("\n", "\r\n")), "a.24")));
         }
 
         [Fact]
