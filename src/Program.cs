@@ -189,9 +189,11 @@ namespace generovani
                                 }
                             }
                         }
-                        // A full sweep with no free cell means the board is full. The next board
-                        // starts, and cnt is raised so the do-while runs again.
-                        if (!insert)
+                        // A full sweep with no free cell means the board is full, and a sweep that
+                        // places nothing on a used board (the first tile always lands at 0,0) means
+                        // its gaps are too small. The next board starts, and cnt is raised so the
+                        // do-while runs again.
+                        if (!insert || (cnt == 0 && map[0, 0]))
                         {
                             it++;
                             cnt++;

@@ -49,6 +49,13 @@ namespace generovani
         }
 
         [Fact]
+        public void TileThatFitsNoGapLeftStartsNextBoard()
+        {
+            string folder = Run("3 3 P\nA 2x2 2\n");
+            Assert.Equal("3 3 P\n1 1 1 A 2x2\n2 1 1 A 2x2\n", File.ReadAllText(Path.Combine(folder, "a.24")));
+        }
+
+        [Fact]
         public void TileLargerThanBoardIsLeftOutAndHeaderStays()
         {
             string folder = Run("2 2 P\nA 3x3 1\nB 1x1 1\n");
