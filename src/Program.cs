@@ -40,16 +40,16 @@ namespace generovani
             foreach (FileInfo nfo in infos)
             {
                 string txt = File.ReadAllText(nfo.FullName);
-                Array lines = txt.Split(new char[] { '\r', '\n' });
+                string[] lines = txt.Split(new char[] { '\r', '\n' });
                 // Tabs turn into spaces, and up to several runs of doubled spaces are collapsed
                 // before splitting. Longer runs would leave empty fields and break int.Parse. The
                 // header must be "W H mode".
-                Array size = lines.GetValue(0).ToString().Replace("\t", " ").Replace("  ", " ").Replace("  ", " ").Split(' ');
+                string[] size = lines[0].Replace("\t", " ").Replace("  ", " ").Replace("  ", " ").Split(' ');
                 // The header is cleared so the tile loop below skips it as an empty line.
-                lines.SetValue("", 0);
-                int W = int.Parse(size.GetValue(0).ToString());
-                int H = int.Parse(size.GetValue(1).ToString());
-                string output = size.GetValue(2).ToString();
+                lines[0] = "";
+                int W = int.Parse(size[0]);
+                int H = int.Parse(size[1]);
+                string output = size[2];
                 List<int> kostky = new List<int>();
                 List<kostka> kst = new List<kostka>();
                 foreach (string line in lines)
@@ -59,12 +59,12 @@ namespace generovani
                     // Each tile line is "colour WxH count". The colour must be a single character
                     // for char.Parse to accept it.
                     string nline = line.Replace("  ", " ").Replace("  ", " ");
-                    Array nl = nline.Split(' ');
-                    char color = char.Parse(nl.GetValue(0).ToString());
-                    Array size_k = nl.GetValue(1).ToString().Split(new char[] { 'X', 'x'});
-                    int sizeX = int.Parse(size_k.GetValue(0).ToString());
-                    int sizeY = int.Parse(size_k.GetValue(1).ToString());
-                    int count = int.Parse(nl.GetValue(2).ToString());
+                    string[] nl = nline.Split(' ');
+                    char color = char.Parse(nl[0]);
+                    string[] size_k = nl[1].Split(new char[] { 'X', 'x'});
+                    int sizeX = int.Parse(size_k[0]);
+                    int sizeY = int.Parse(size_k[1]);
+                    int count = int.Parse(nl[2]);
                     kst.Add(new kostka(sizeX, sizeY, color, count));
                     kostky.Add(sizeX * sizeY);
                 }
