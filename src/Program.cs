@@ -49,7 +49,7 @@ namespace generovani
                 lines[0] = "";
                 int W = int.Parse(size[0]);
                 int H = int.Parse(size[1]);
-                string output = size[2];
+                string mode = size[2];
                 List<int> kostky = new List<int>();
                 List<kostka> kst = new List<kostka>();
                 foreach (string line in lines)
@@ -93,9 +93,9 @@ namespace generovani
                 }
                 // The output name swaps ".in" for ".24" anywhere in the file name, not only in the
                 // extension.
-                string outpath = folder + nfo.Name.Replace(".in", ".24"), outtxt = W + " " + H + " " + output + "\n";
+                string outpath = folder + nfo.Name.Replace(".in", ".24"), outtxt = W + " " + H + " " + mode + "\n";
                 // Only mode "P" writes output. Any other mode produces no file.
-                if (output == "P")
+                if (mode == "P")
                 {
                     bool[,] map = new bool[W, H];
                     int cnt = 0, it = 1;
